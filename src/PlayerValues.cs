@@ -1,0 +1,12 @@
+using UnityEngine;
+
+using UnityEngine.Networking;
+
+/// <summary>
+/// Empty network behaviour holding no state or logic.
+/// </summary>
+public class PlayerValues : NetworkBehaviour {
+
+    
+
+}
