@@ -83,7 +83,7 @@ public static class Mathf
 
 public static class Random
 {
-    static System.Random random = new System.Random();
+    static System.Random random = new();
     public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 }
 
@@ -142,7 +142,7 @@ public class Object
 public class GameObject : Object
 {
     public string tag = "Untagged";
-    internal List<Component> components = new List<Component>();
+    internal List<Component> components = new();
     internal bool destroyed;
 
     public GameObject(string name)
@@ -183,7 +183,7 @@ public class Transform : Component
 {
     public Vector3 localPosition, localScale = new Vector3(1, 1, 1);
     public Quaternion localRotation = Quaternion.identity;
-    internal List<Transform> children = new List<Transform>();
+    internal List<Transform> children = new();
     Transform parentTransform;
 
     public Transform parent
@@ -278,8 +278,7 @@ public class Animator : Behaviour
 public class Collider2D : Behaviour
 {
     public bool isTrigger;
-    public float radius = 0.5f;
-    internal float size => radius * Math.Abs(transform.localScale.x);
+    internal float size => 0.5f * Math.Abs(transform.localScale.x);
 }
 
 public static class Resources
@@ -290,8 +289,8 @@ public static class Resources
 //not a unity type: what the host does
 public static class EngineHost
 {
-    internal static List<GameObject> scene = new List<GameObject>(), doomed = new List<GameObject>();
-    internal static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+    internal static List<GameObject> scene = new(), doomed = new();
+    internal static Dictionary<string, GameObject> prefabs = new();
     static List<(MonoBehaviour owner, IEnumerator routine, double at)> waiting = new();
     static HashSet<(Collider2D, Collider2D)> touching = new();
     static double time;
