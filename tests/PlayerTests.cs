@@ -184,23 +184,17 @@ public class PickUpTests : GameTest
 
 public class BarTests : GameTest
 {
-    [Fact]
-    public void HealthBarIsHpOverMaxhp()
+    [Theory]
+    [InlineData("HealthBar", 0.5f)]
+    [InlineData("StaminaBar", 0.25f)]
+    public void BarIsItsValueOverItsMaximum(string bar, float width)
     {
         StartLocal();
         player.hp = 25;
         player.maxhp = 50;
-        Play(1);
-        Assert.Equal(0.5f, body.Find("Canvas").Find("HealthBar").localScale.x);
-    }
-
-    [Fact]
-    public void StaminaBarIsStaminaOverMaxstamina()
-    {
-        StartLocal();
         player.stamina = 20;
         player.maxstamina = 80;
         Play(1);
-        Assert.Equal(0.25f, body.Find("Canvas").Find("StaminaBar").localScale.x);
+        Assert.Equal(width, body.Find("Canvas").Find(bar).localScale.x);
     }
 }
