@@ -311,8 +311,16 @@ public static class EngineHost
     //keeps the object and its children out of the scene, for Resources.Load
     public static void Prefab(GameObject prefab)
     {
-        scene.RemoveAll(g => prefab.transform.GetComponentsInChildren<Transform>().Contains(g.transform));
+        Leave(prefab);
         prefabs[prefab.name] = prefab;
+    }
+
+    //takes the object and everything below it out of the scene
+    static Transform[] Leave(GameObject root)
+    {
+        var tree = root.transform.GetComponentsInChildren<Transform>();
+        scene.RemoveAll(g => tree.Contains(g.transform));
+        return tree;
     }
 
     //what the networking does for the player that belongs to this client
@@ -357,9 +365,9 @@ public static class EngineHost
         var now = new HashSet<(Collider2D, Collider2D)>();
         for (int i = 0; i < colliders.Count; i++)
         {
+            var c = colliders[i];
             foreach (var other in colliders.Skip(i + 1))
             {
-                var c = colliders[i];
                 if ((c.isTrigger || other.isTrigger) && Vector2.Distance(c.transform.position, other.transform.position) < c.size + other.size && now.Add((c, other)) && !touching.Contains((c, other)))
                 {
                     Send(c, other);
@@ -368,10 +376,9 @@ public static class EngineHost
             }
         }
         touching = now;
-        foreach (var t in doomed.SelectMany(g => g.transform.GetComponentsInChildren<Transform>()))
+        foreach (var t in doomed.SelectMany(g => Leave(g)))
         {
             t.gameObject.destroyed = true;
-            scene.Remove(t.gameObject);
         }
         doomed.Clear();
         Input.last = (bool[])Input.held.Clone();
