@@ -6,6 +6,7 @@ public class GameScene
     public Camera camera;
     public ItemSpawner spawner;
     public GameObject player;
+    public int frame;
 
     public GameScene()
     {
@@ -39,6 +40,22 @@ public class GameScene
         Child(canvas, "StaminaBar").AddComponent<StaminaScript>();
         Child(player, "Barrel").transform.localPosition = new Vector3(0, 0.6f, 0);
         return player;
+    }
+
+    //plays frames of 1/60 s
+    public void Play(int frames)
+    {
+        for (int i = 0; i < frames; i++, frame++)
+        {
+            EngineHost.Frame(1 / 60f);
+        }
+    }
+
+    //presses or releases a mouse button, then plays one frame
+    public void Press(int button, bool down)
+    {
+        EngineHost.SetButton(button, down);
+        Play(1);
     }
 
     static GameObject Child(GameObject parent, string name)

@@ -5,7 +5,6 @@ using UnityEngine;
 public static class Program
 {
     static GameScene scene = new GameScene();
-    static int frame;
 
     public static void Main()
     {
@@ -31,7 +30,7 @@ public static class Program
         }
         else if (w[0] == "frames" && n >= 0)
         {
-            Play(n);
+            scene.Play(n);
         }
         else if (n < 0 || n > 2 || w[0] != "hold" && w[0] != "release" && w[0] != "click")
         {
@@ -39,27 +38,13 @@ public static class Program
         }
         else
         {
-            Press(n, w[0] != "release");
+            scene.Press(n, w[0] != "release");
             if (w[0] == "click")
             {
-                Press(n, false);
+                scene.Press(n, false);
             }
         }
         return true;
-    }
-
-    static void Press(int button, bool down)
-    {
-        EngineHost.SetButton(button, down);
-        Play(1);
-    }
-
-    static void Play(int frames)
-    {
-        for (int i = 0; i < frames; i++, frame++)
-        {
-            EngineHost.Frame(1 / 60f);
-        }
     }
 
     static string State()
@@ -67,7 +52,7 @@ public static class Program
         var p = scene.player.transform;
         var c = scene.camera.transform.position;
         var canvas = p.Find("Canvas");
-        return $"frame {frame}: player ({p.position.x:0.00}, {p.position.y:0.00}) angle {Mathf.Atan2(-p.up.x, p.up.y) * Mathf.Rad2Deg:0} scale {p.localScale.x:0.00}"
+        return $"frame {scene.frame}: player ({p.position.x:0.00}, {p.position.y:0.00}) angle {Mathf.Atan2(-p.up.x, p.up.y) * Mathf.Rad2Deg:0} scale {p.localScale.x:0.00}"
             + $" stamina {p.GetComponent<PlayerControlls>().stamina:0.0} bars {canvas.Find("HealthBar").localScale.x:0.00} {canvas.Find("StaminaBar").localScale.x:0.00}"
             + $" canvas {(canvas.GetComponent<Canvas>().enabled ? "shown" : "hidden")} camera ({c.x:0.00}, {c.y:0.00}, {c.z:0.00})"
             + $" pickups {GameObject.FindObjectsOfType<PickUp>().Length} projectiles {GameObject.FindObjectsOfType<ProjectileLaunch>().Length}";

@@ -27,19 +27,9 @@ public abstract class GameTest
         Play(1);
     }
 
-    protected static void Play(int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            EngineHost.Frame(1 / 60f);
-        }
-    }
+    protected void Play(int frames) => scene.Play(frames);
 
-    protected static void Press(int button, bool down)
-    {
-        EngineHost.SetButton(button, down);
-        Play(1);
-    }
+    protected void Press(int button, bool down) => scene.Press(button, down);
 
     protected void Shoot(float scale)
     {
