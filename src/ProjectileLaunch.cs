@@ -22,8 +22,8 @@ public class ProjectileLaunch : MonoBehaviour {
         //Move the projectile forwards
         transform.position += transform.up * Time.deltaTime * 8;
 
-        //destorys the object if its moved out of range of 5 units
-        if(Vector2.Distance(transform.position, player.transform.position) > 5)
+        //destorys the object if its player is gone or its moved out of range of 5 units
+        if(!player || Vector2.Distance(transform.position, player.transform.position) > 5)
         {
             // A projectile travels at 8 units per second, so a still shooter loses it after about
             // 0.6 s.

@@ -100,6 +100,10 @@ public class ShootingTests : GameTest
         }
         Assert.False(shot);
         Assert.True(Vector2.Distance(shot.position, body.position) > 5);
+        Shoot(2);
+        Object.Destroy(scene.player);
+        Play(2);
+        Assert.Empty(Object.FindObjectsOfType<ProjectileLaunch>());
     }
 }
 

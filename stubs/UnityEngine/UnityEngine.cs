@@ -12,12 +12,7 @@ public struct Vector3
 {
     public float x, y, z;
 
-    public Vector3(float x, float y, float z)
-    {
-        this.x = x;
-        this.y = y;
-        this.z = z;
-    }
+    public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
     public static Vector3 up => new Vector3(0, 1, 0);
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -37,13 +32,7 @@ public struct Quaternion
 {
     public float x, y, z, w;
 
-    public Quaternion(float x, float y, float z, float w)
-    {
-        this.x = x;
-        this.y = y;
-        this.z = z;
-        this.w = w;
-    }
+    public Quaternion(float x, float y, float z, float w) => (this.x, this.y, this.z, this.w) = (x, y, z, w);
 
     public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
@@ -148,11 +137,13 @@ public class GameObject : Object
     public GameObject(string name)
     {
         this.name = name;
-        transform = AddComponent<Transform>();
+        body = AddComponent<Transform>();
         EngineHost.scene.Add(this);
     }
 
-    public Transform transform { get; }
+    Transform body;
+    //unity throws when a destroyed object is used
+    public Transform transform => destroyed ? throw new InvalidOperationException() : body;
     internal override bool alive => !destroyed;
     public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
     public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
@@ -170,7 +161,7 @@ public class Component : Object
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
     public string tag => gameObject.tag;
-    public override string name { get => gameObject.name; set => gameObject.name = value; }
+    public override string name => gameObject.name;
     internal override bool alive => gameObject;
     internal Component Clone() => (Component)MemberwiseClone();
     public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
@@ -376,7 +367,7 @@ public static class EngineHost
             }
         }
         touching = now;
-        foreach (var t in doomed.SelectMany(g => Leave(g)))
+        foreach (var t in doomed.Where(g => g).SelectMany(g => Leave(g)))
         {
             t.gameObject.destroyed = true;
         }
