@@ -14,7 +14,7 @@ public class ItemSpawner : MonoBehaviour {
 		// once.
 		if(counter > 0)
         {
-            GameObject item = Instantiate(Resources.Load<GameObject>("GivePoints")); ;
+            GameObject item = Instantiate(Resources.Load<GameObject>("GivePoints"));
             // Spread over a 10 by 10 square centred on the origin.
             item.transform.position = new Vector3(Random.Range(-5f, 5f), Random.Range(-5f, 5f), 0);
             counter -= 1;
