@@ -106,10 +106,8 @@ public class PlayerControlls : NetworkBehaviour {
         //code for boost
         
         //if right click and not boosting
-        if (Input.GetMouseButtonDown(1))
+        if (Input.GetMouseButtonDown(boost))
         {
-            // The press is hard-coded to button 1 while the release checks the configurable boost
-            // button.
             Boost();
         }
         //else if right click and boosting
